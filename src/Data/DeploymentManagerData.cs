@@ -183,7 +183,7 @@ namespace PELTANIX.VUE.DeploymentManager.Data
         /// </summary>
         public DataTable GetAppPoolsNotInCurrentServer(ServerSettingInfo ServerSettingresInfo)
         {
-            return Table("SELECT DISTINCT AppPoolName FROM ServerSetting WHERE EnvironmentID = @p0 AND ServerID <> @p1 " +
+            return Table("SELECT DISTINCT AppPoolName FROM ServerSetting WHERE EnvironmentID = @p0 " +
                 "AND AppPoolName NOT IN (SELECT AppPoolName FROM ServerSetting WHERE EnvironmentID = @p0 AND ServerID = @p1) " +
                 "ORDER BY AppPoolName", ServerSettingresInfo.EnvironmentID, ServerSettingresInfo.ServerID);
         }
