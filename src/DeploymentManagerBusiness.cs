@@ -762,9 +762,6 @@ namespace PELTANIX.VUE.DeploymentManager.Business
         {
             try
             {
-                // This value is never read. The method's result comes only from the literal at the
-                // end.
-                string strReturnValue = string.Empty;
                 DeploymentManagerData dmd = new DeploymentManagerData();
                 dmd.UpdateEndpointAddressDetails(endpointdetails);
             }
@@ -819,11 +816,10 @@ namespace PELTANIX.VUE.DeploymentManager.Business
         /// </summary>
         public int LogMailMessageInfoDetails(string emailMessageAsString, string bodyData)
         {
-            int resultvalue;
             try
             {
                 DeploymentManagerData dmd = new DeploymentManagerData();
-                return resultvalue = dmd.LogMailMessageInfoDetails(emailMessageAsString, bodyData);
+                return dmd.LogMailMessageInfoDetails(emailMessageAsString, bodyData);
                 
             }
             catch (Exception eX)
